@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace A_Game
+{
+    public class A_WorldSectorsOrganize : MonoBehaviour
+    {
+    }
+}
