@@ -13,7 +13,7 @@ public class RenroRix_DeactivateObject : MonoBehaviour
 
     private void Awake()
     {
-        // With _destroy set, both choices destroy the whole object.
+        // With _destroy set, the chosen part is destroyed instead of hidden.
         if (_what == _whatEnum.GameObject)
         {
             Go();
@@ -34,7 +34,7 @@ public class RenroRix_DeactivateObject : MonoBehaviour
     void Rend()
     {
         if (_destroy)
-            Destroy(gameObject);
+            Destroy(gameObject.GetComponent<MeshRenderer>());
         else
             gameObject.GetComponent<MeshRenderer>().enabled = false;
     }

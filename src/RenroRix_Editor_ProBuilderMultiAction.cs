@@ -46,5 +46,17 @@ public class RenroRix_Editor_ProBuilderMultiAction : MonoBehaviour
 
     void Probuilderize()
     {
+#if UNITY_EDITOR
+        foreach (Transform t in SearchRoot)
+        {
+            MeshFilter mf = t.GetComponent<MeshFilter>();
+            if (mf == null || mf.sharedMesh == null)
+                continue;
+
+            Mesh mesh = Instantiate(mf.sharedMesh);
+            UnityEditor.AssetDatabase.CreateAsset(mesh, _path + t.name + ".asset");
+            mf.sharedMesh = mesh;
+        }
+#endif
     }
 }

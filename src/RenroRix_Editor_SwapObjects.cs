@@ -1,6 +1,7 @@
 using A_Game;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 [ExecuteInEditMode]
@@ -123,16 +124,11 @@ public class RenroRix_Editor_SwapObjects : MonoBehaviour
     string NameWithCount(GameObject GO, int i)
     {
         string s = GO.name;
-        // A name holding "-" is taken to end in a count written earlier, e.g. "Trees - 07"; its
-        // last five characters are cut and the new count appended. A name with "-" but fewer
-        // characters than that throws.
-        if (s.Contains("-"))
+        // A name that ends in an earlier count, e.g. "Trees - 07", is cut at its last " - ".
+        int cut = s.LastIndexOf(" - ");
+        if (cut >= 0 && uint.TryParse(s.Substring(cut + 3), NumberStyles.None, null, out _))
         {
-            // A three-digit count makes the cut six characters, e.g. "Trees - 120" keeps "Trees".
-            if (i >= 100)
-                s = s.Substring(0, s.Length - 6) + " - ";
-            else
-                s = s.Substring(0, s.Length - 5) + " - ";
+            s = s.Substring(0, cut) + " - ";
 
             if (i >= 10)
                 s += i;
@@ -151,16 +147,51 @@ public class RenroRix_Editor_SwapObjects : MonoBehaviour
         return s;
     }
 
+    List<Transform> PlacedObjects()
+    {
+        List<Transform> placed = new List<Transform>();
+        foreach (Transform root in SearchRoot)
+            foreach (Transform group in root)
+                foreach (Transform t in group)
+                    placed.Add(t);
+        return placed;
+    }
+
     void Swap()
     {
+        foreach (Transform t in PlacedObjects())
+        {
+            if (t.name != GoToSearch.name)
+                continue;
+
+            if (replace)
+            {
+                GameObject newGO = GoToReplace[UnityEngine.Random.Range(0, GoToReplace.Count)];
+                Instantiate(newGO, new Vector3(t.position.x, GroundLevel, t.position.z), t.rotation, NewParent).name = newGO.name;
+            }
+            if (destroy)
+                toDestroy.Add(t.gameObject);
+        }
     }
 
     void DestroyGO()
     {
+        foreach (GameObject go in toDestroy)
+            if (go != null)
+                DestroyImmediate(go);
+        toDestroy.Clear();
     }
 
     void removeDuplicity()
     {
+        List<Transform> placed = PlacedObjects();
+        for (int i = 1; i < placed.Count; i++)
+            for (int j = 0; j < i; j++)
+                if (V3Equal(placed[i].position, placed[j].position))
+                {
+                    toDestroy.Add(placed[i].gameObject);
+                    break;
+                }
     }
 
     bool V3Equal(Vector3 a, Vector3 b)
@@ -171,9 +202,23 @@ public class RenroRix_Editor_SwapObjects : MonoBehaviour
 
     void SnapToTerrain()
     {
+        Terrain terrain = Terrain.activeTerrain;
+        foreach (Transform t in PlacedObjects())
+        {
+            Vector3 p = t.position;
+            p.y = terrain.SampleHeight(p) + terrain.transform.position.y;
+            t.position = p;
+        }
     }
 
     void RemoveObjectFromRoads()
     {
+        foreach (Transform t in PlacedObjects())
+            foreach (RaycastHit hit in Physics.RaycastAll(t.position + Vector3.up, Vector3.down))
+                if (hit.collider.gameObject.name.Contains("Road"))
+                {
+                    toDestroy.Add(t.gameObject);
+                    break;
+                }
     }
 }

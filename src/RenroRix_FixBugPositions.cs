@@ -6,5 +6,8 @@ public class RenroRix_FixBugPositions : MonoBehaviour {
 
     void Update ()
     {
+        Vector3 p = transform.position;
+        p.y = Mathf.Clamp(p.y, MinY, MaxY);
+        transform.position = p;
     }
 }

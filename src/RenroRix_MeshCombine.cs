@@ -81,9 +81,9 @@ public class RenroRix_MeshCombine : MonoBehaviour {
                 // Moves each child mesh into this object's local space.
                 combine[i].transform = myTransform * validMesh[i].transform.localToWorldMatrix;
                 validMesh[i].gameObject.SetActive(false);
-                // Child objects are destroyed; this also applies to this object's own MeshFilter
-                // entry, which appears in the list.
-                Destroy(validMesh[i].gameObject);
+                // Child objects are destroyed; this object keeps its own entry.
+                if (validMesh[i].gameObject != gameObject)
+                    Destroy(validMesh[i].gameObject);
                 i++;
             }
         }

@@ -20,8 +20,7 @@ public class RenroRix_MoveObject : MonoBehaviour {
     {
         if (!_run) return;
         
-        // Aims at local (0,0,MoveToZ), so x and y also slide toward zero.
-        MoveGo.localPosition = Vector3.MoveTowards(MoveGo.localPosition, Vector3.forward * MoveToZ, Speed * Time.deltaTime);
+        MoveGo.localPosition = Vector3.MoveTowards(MoveGo.localPosition, new Vector3(MoveGo.localPosition.x, MoveGo.localPosition.y, MoveToZ), Speed * Time.deltaTime);
 
         // The run ends when z reaches the target, e.g. MoveToZ 1 and Speed 1 take about one
         // second.
@@ -29,12 +28,6 @@ public class RenroRix_MoveObject : MonoBehaviour {
         {
             Stop();
             _moveFinish = true;
-        }
-        else
-        {
-            // Starts a new coroutine every frame the object is still moving, and each one calls
-            // Stop a second later.
-            StartCoroutine(Moving());
         }
     }
 
@@ -53,6 +46,8 @@ public class RenroRix_MoveObject : MonoBehaviour {
 
         vp_AudioUtility.PlayRandomSound(AS, Sounds);
         _run = true;
+        StopAllCoroutines();
+        StartCoroutine(Moving());
     }
     public void Stop()
     {

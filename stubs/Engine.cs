@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's frame loop, time, coroutines and attributes: not Unity itself.
+// Unity stand-in: the frame loop, time, coroutines and attributes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,16 +20,13 @@ public static class Engine
         Time.deltaTime = deltaTime * Time.timeScale;
         Time.time += Time.deltaTime;
         frame++;
-        MonoBehaviour[] scripts = objects.SelectMany(g => g.comps.OfType<MonoBehaviour>()).ToArray();
-        foreach (MonoBehaviour b in scripts)
-            if (Runs(b) && !b.started)
-            {
-                b.started = true;
+        foreach (MonoBehaviour b in Active<MonoBehaviour>().Where(b => b != null && b.enabled && b.gameObject.activeInHierarchy))
+        {
+            if (!b.started)
                 b.Call("Start");
-            }
-        foreach (MonoBehaviour b in scripts)
-            if (Runs(b))
-                b.Call("Update");
+            b.started = true;
+            b.Call("Update");
+        }
         foreach (Routine r in routines.ToArray())
             if (!r.done && r.frame < frame && Time.time >= r.at)
                 Step(r);
@@ -46,7 +43,7 @@ public static class Engine
         Time.timeScale = 1;
     }
 
-    static bool Runs(MonoBehaviour b) => b != null && b.enabled && b.gameObject.activeInHierarchy;
+    internal static T[] Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.comps.OfType<T>()).ToArray();
 
     internal static void Run(MonoBehaviour owner, IEnumerator body)
     {

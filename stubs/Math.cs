@@ -1,4 +1,5 @@
-// Stand-in for Unity's vector, rotation and matrix types: not Unity itself.
+// Unity stand-in: vectors, rotations, matrices and random numbers.
+using System;
 using N = System.Numerics;
 
 namespace UnityEngine;
@@ -12,7 +13,8 @@ public struct Vector3
     internal Vector3(N.Vector3 v) : this(v.X, v.Y, v.Z) { }
     internal N.Vector3 n => new N.Vector3(x, y, z);
 
-    public static Vector3 forward => new Vector3(0, 0, 1);
+    public static Vector3 up => new Vector3(0, 1, 0);
+    public static Vector3 down => new Vector3(0, -1, 0);
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.n + b.n);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.n - b.n);
@@ -36,11 +38,8 @@ public struct Quaternion
 
     public static Quaternion identity => new Quaternion { q = N.Quaternion.Identity };
 
-    public static Quaternion Euler(float x, float y, float z)
-    {
-        const float radians = System.MathF.PI / 180;
-        return new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(y * radians, x * radians, z * radians) };
-    }
+    public static Quaternion Euler(float x, float y, float z) =>
+        new Quaternion { q = N.Quaternion.CreateFromYawPitchRoll(y * MathF.PI / 180, x * MathF.PI / 180, z * MathF.PI / 180) };
 
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion { q = a.q * b.q };
     public static bool operator ==(Quaternion a, Quaternion b) => N.Quaternion.Dot(a.q, b.q) > 0.999999f;
@@ -55,9 +54,12 @@ public struct Matrix4x4
     public Vector3 MultiplyPoint3x4(Vector3 point) => new Vector3(N.Vector3.Transform(point.n, m));
 }
 
+public static class Mathf
+{
+    public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
+}
+
 public static class Random
 {
-    static System.Random random = new System.Random();
-
-    public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
+    public static int Range(int minInclusive, int maxExclusive) => System.Random.Shared.Next(minInclusive, maxExclusive);
 }

@@ -1,18 +1,18 @@
-// Stand-in for Unity's objects, GameObjects and components: not Unity itself.
+// Unity stand-in: objects, GameObjects, components and Transform.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using N = System.Numerics;
 
 namespace UnityEngine;
 
 public class Object
 {
     internal bool destroyed;
-    string objectName;
 
-    public virtual string name { get => objectName; set => objectName = value; }
+    public virtual string name { get; set; }
 
     public static bool operator ==(Object a, Object b) => a is null || a.destroyed ? b is null || b.destroyed : ReferenceEquals(a, b);
     public static bool operator !=(Object a, Object b) => !(a == b);
@@ -44,6 +44,31 @@ public class Object
         (obj as Component)?.gameObject.comps.Remove((Component)obj);
         obj.destroyed = true;
     }
+
+    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
+    {
+        GameObject g = new GameObject(original.name + "(Clone)") { activeSelf = false };
+        foreach (Component c in original.comps.Skip(1))
+        {
+            Component copy = (Component)c.MemberwiseClone();
+            copy.gameObject = g;
+            if (copy is MonoBehaviour b)
+                b.awake = b.started = false;
+            g.comps.Add(copy);
+        }
+        foreach (Transform child in original.transform)
+            Instantiate(child.gameObject, child.localPosition, child.localRotation, g.transform).name = child.name;
+        g.transform.localPosition = position;
+        g.transform.localRotation = rotation;
+        g.transform.parent = parent;
+        g.activeSelf = original.activeSelf;
+        if (g.activeInHierarchy)
+            g.Activate(true);
+        return g;
+    }
+
+    public static Mesh Instantiate(Mesh original) =>
+        new Mesh { name = original.name + "(Clone)", vertices = (Vector3[])original.vertices.Clone(), subMeshes = new List<int[]>(original.subMeshes) };
 }
 
 public class GameObject : Object
@@ -93,9 +118,6 @@ public class GameObject : Object
             b.Activate(true);
         return c;
     }
-
-    public T[] GetComponentsInChildren<T>() where T : Component =>
-        activeSelf ? comps.OfType<T>().Concat(transform.Cast<Transform>().SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray() : new T[0];
 }
 
 public class Component : Object
@@ -104,7 +126,8 @@ public class Component : Object
     public Transform transform => gameObject.transform;
     public override string name { get => gameObject.name; set => gameObject.name = value; }
     public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-    public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
+    public T[] GetComponentsInChildren<T>() where T : Component => !gameObject.activeSelf ? new T[0] :
+        gameObject.comps.OfType<T>().Concat(transform.Cast<Transform>().SelectMany(t => t.GetComponentsInChildren<T>())).ToArray();
 }
 
 public class Behaviour : Component
@@ -145,5 +168,62 @@ public class MonoBehaviour : Behaviour
             Engine.Stop(this);
         if (enabled && awake && on == gameObject.activeInHierarchy)
             Call(on ? "OnEnable" : "OnDisable");
+    }
+}
+
+public class Transform : Component, IEnumerable
+{
+    Transform parentTransform;
+    List<Transform> children = new List<Transform>();
+
+    public Vector3 localPosition;
+    public Quaternion localRotation = Quaternion.identity;
+
+    public Transform parent
+    {
+        get => parentTransform;
+        set
+        {
+            Vector3 p = position;
+            Quaternion r = rotation;
+            parentTransform?.children.Remove(this);
+            parentTransform = value;
+            value?.children.Add(this);
+            position = p;
+            rotation = r;
+        }
+    }
+
+    public int childCount => children.Count;
+    public Transform GetChild(int index) => children[index];
+
+    public IEnumerator GetEnumerator()
+    {
+        for (int i = 0; i < childCount; i++)
+            yield return GetChild(i);
+    }
+
+    public Vector3 position
+    {
+        get => parent == null ? localPosition : parent.localToWorldMatrix.MultiplyPoint3x4(localPosition);
+        set => localPosition = parent == null ? value : parent.worldToLocalMatrix.MultiplyPoint3x4(value);
+    }
+
+    public Quaternion rotation
+    {
+        get => parent == null ? localRotation : parent.rotation * localRotation;
+        set => localRotation = parent == null ? value : new Quaternion { q = N.Quaternion.Inverse(parent.rotation.q) } * value;
+    }
+
+    public Matrix4x4 localToWorldMatrix => new Matrix4x4 { m = N.Matrix4x4.CreateFromQuaternion(localRotation.q)
+        * N.Matrix4x4.CreateTranslation(localPosition.n) * (parent == null ? N.Matrix4x4.Identity : parent.localToWorldMatrix.m) };
+
+    public Matrix4x4 worldToLocalMatrix
+    {
+        get
+        {
+            N.Matrix4x4.Invert(localToWorldMatrix.m, out N.Matrix4x4 inverse);
+            return new Matrix4x4 { m = inverse };
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the third-party vp_AudioUtility: only the member that the scripts call.
+// Stand-in for the third-party vp_AudioUtility: the member that the scripts call.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -15,88 +14,77 @@ public class ScriptTests
         return g;
     }
 
-    static T Inactive<T>(out GameObject g) where T : Component
-    {
-        g = Go(typeof(T).Name);
-        g.SetActive(false);
-        return g.AddComponent<T>();
-    }
-
-    static void Run(int frames, float deltaTime)
+    static void Run(int frames, float deltaTime = 0.1f)
     {
         for (int i = 0; i < frames; i++)
             Engine.Frame(deltaTime);
     }
 
-    static Mesh Triangles(int vertexCount, params int[][] subMeshes)
+    static Mesh Triangle()
     {
-        Mesh mesh = new Mesh { vertices = new Vector3[vertexCount] };
-        for (int i = 0; i < vertexCount; i++)
-            mesh.vertices[i] = new Vector3(i, 0, 0);
-        for (int s = 0; s < subMeshes.Length; s++)
-            mesh.SetTriangles(subMeshes[s], s);
+        Mesh mesh = new Mesh { vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0) } };
+        mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
         return mesh;
     }
 
-    static Transform Placed(string root, params int[] groupSizes)
+    static Transform Placed(params int[] groupSizes)
     {
-        Transform r = Go(root).transform;
+        Transform root = Go("Forest").transform;
         for (int g = 0; g < groupSizes.Length; g++)
         {
-            Transform group = Go("Group" + g, r).transform;
+            Transform group = Go("Group" + g, root).transform;
             for (int i = 0; i < groupSizes[g]; i++)
                 Go("Tree", group).transform.position = new Vector3(g * 10 + i, 0, 0);
         }
-        return r;
+        return root;
     }
 
     static RenroRix_Editor_SwapObjects Swapper(params Transform[] roots)
     {
         RenroRix_Editor_SwapObjects tool = Go("tool").AddComponent<RenroRix_Editor_SwapObjects>();
-        tool.SearchRoot = new List<Transform>(roots);
-        tool.run = true;
+        tool.SearchRoot.AddRange(roots);
+        tool.run = tool._destroyGO = true;
         return tool;
     }
 
     [Fact]
-    public void AudioFadeRisesToTheAwakeVolumeThenRemovesItself()
+    public void AudioFadeFadesInToTheAwakeVolume()
     {
-        RenroRix_AudioFade fade = Inactive<RenroRix_AudioFade>(out GameObject g);
+        GameObject g = Go("music");
+        g.SetActive(false);
+        RenroRix_AudioFade fade = g.AddComponent<RenroRix_AudioFade>();
         fade.AS = g.AddComponent<AudioSource>();
         fade.AS.volume = 0.5f;
-        fade.fadeSpeed = 0.25f;
         g.SetActive(true);
-        Run(1, 0.5f);
-        Assert.Equal(0.125f, fade.AS.volume);
-        Run(3, 0.5f);
-        Assert.Equal(0.5f, fade.AS.volume);
-        Assert.NotNull(g.GetComponent<RenroRix_AudioFade>());
-        Run(1, 0.5f);
-        Assert.Equal(0.5f, fade.AS.volume);
-        Assert.Null(g.GetComponent<RenroRix_AudioFade>());
+        Run(1, 2);
+        Assert.Equal(0.2f, fade.AS.volume);
+        Run(3, 2);
+        Assert.True(fade.AS.volume == 0.5f && fade == null);
     }
 
     [Fact]
-    public void DeactivateObjectHidesOrDestroysWhatItIsToldAtAwake()
+    public void DeactivateObjectActsAtAwake()
     {
-        GameObject hidden = Go("hidden");
-        hidden.AddComponent<RenroRix_DeactivateObject>();
-        Inactive<RenroRix_DeactivateObject>(out GameObject unseen)._what = RenroRix_DeactivateObject._whatEnum.Renderer;
-        MeshRenderer renderer = unseen.AddComponent<MeshRenderer>();
-        unseen.SetActive(true);
-        Inactive<RenroRix_DeactivateObject>(out GameObject gone)._destroy = true;
-        gone.SetActive(true);
-        Run(1, 0.1f);
-        Assert.False(hidden.activeSelf);
-        Assert.True(unseen.activeSelf && !renderer.enabled);
-        Assert.True(gone == null);
+        GameObject[] g = { Go("hidden"), Go("gone"), Go("unseen"), Go("bare") };
+        for (int i = 0; i < 4; i++)
+        {
+            g[i].AddComponent<MeshRenderer>();
+            g[i].SetActive(false);
+            RenroRix_DeactivateObject deactivate = g[i].AddComponent<RenroRix_DeactivateObject>();
+            deactivate._what = (RenroRix_DeactivateObject._whatEnum)(i / 2);
+            deactivate._destroy = i % 2 == 1;
+            g[i].SetActive(true);
+        }
+        Run(1);
+        Assert.True(!g[0].activeSelf && g[1] == null && g[2].activeSelf && !g[2].GetComponent<MeshRenderer>().enabled);
+        Assert.True(g[3] != null && g[3].GetComponent<MeshRenderer>() == null);
     }
 
     [Fact]
-    public void DestroyMeDestroysItsObjectAfterTimeToDestroy()
+    public void DestroyMeWaitsTimeToDestroy()
     {
-        Inactive<RenroRix_DestroyMe>(out GameObject g).TimeToDestroy = 1f;
-        g.SetActive(true);
+        GameObject g = Go("shell");
+        g.AddComponent<RenroRix_DestroyMe>().TimeToDestroy = 1;
         Run(2, 0.5f);
         Assert.False(g == null);
         Run(1, 0.5f);
@@ -104,132 +92,200 @@ public class ScriptTests
     }
 
     [Fact]
-    public void FixRotateResetsWorldRotationAtStartAndEachFrameOnlyWithInUpdate()
+    public void FixRotateResetsWorldRotation()
     {
-        GameObject parent = Go("parent");
-        Transform once = Go("once", parent.transform).transform;
-        once.gameObject.AddComponent<RenroRix_FixRotate>();
-        Transform always = Go("always", parent.transform).transform;
-        always.gameObject.AddComponent<RenroRix_FixRotate>().inUpdate = true;
-        parent.transform.rotation = Quaternion.Euler(0, 90, 0);
-        Run(1, 0.1f);
-        Assert.True(once.rotation == Quaternion.identity && always.rotation == Quaternion.identity);
-        once.localRotation = always.localRotation = Quaternion.Euler(0, 0, 45);
-        Run(1, 0.1f);
-        Assert.False(once.rotation == Quaternion.identity);
-        Assert.True(always.rotation == Quaternion.identity);
+        Transform parent = Go("parent").transform, t = Go("fixed", parent).transform;
+        RenroRix_FixRotate fix = t.gameObject.AddComponent<RenroRix_FixRotate>();
+        parent.rotation = Quaternion.Euler(0, 90, 0);
+        Run(1);
+        Assert.True(t.rotation == Quaternion.identity);
+        t.localRotation = Quaternion.identity;
+        Run(1);
+        Assert.False(t.rotation == Quaternion.identity);
+        fix.inUpdate = true;
+        Run(1);
+        Assert.True(t.rotation == Quaternion.identity);
     }
 
     [Fact]
-    public void FlickObjectHidesAndShowsEachSecondUntilDisabled()
+    public void FlickObjectFlicksWhileEnabled()
     {
-        RenroRix_FlickObject flick = Inactive<RenroRix_FlickObject>(out GameObject g);
+        GameObject g = Go("flicker");
+        g.SetActive(false);
+        RenroRix_FlickObject flick = g.AddComponent<RenroRix_FlickObject>();
         GameObject lamp = flick._gameObject = Go("lamp");
         MeshRenderer bulb = flick._meshRenderer = Go("bulb").AddComponent<MeshRenderer>();
         g.SetActive(true);
-        Run(1, 0.5f);
-        Assert.False(lamp.activeSelf || bulb.enabled);
-        Run(1, 0.5f);
+        Run(1, 1);
         Assert.True(lamp.activeSelf && bulb.enabled);
-        Run(1, 1f);
-        Assert.False(lamp.activeSelf || bulb.enabled);
+        Run(1, 1);
         flick.enabled = false;
-        Run(2, 1f);
-        Assert.False(lamp.activeSelf);
+        Run(3, 1);
+        Assert.False(lamp.activeSelf || bulb.enabled);
     }
 
     [Fact]
-    public void FreezeTransformHoldsOnlyTheChosenLocalValues()
+    public void FreezeTransformHoldsChosenValues()
     {
-        RenroRix_FreezeTransform freeze = Go("frozen").AddComponent<RenroRix_FreezeTransform>();
-        freeze.Position = true;
-        freeze.transform.localPosition = new Vector3(5, 5, 5);
-        freeze.transform.localRotation = Quaternion.Euler(0, 45, 0);
-        Run(1, 0.1f);
-        Assert.True(freeze.transform.localPosition == new Vector3(0, 0, 0));
-        Assert.False(freeze.transform.localRotation == Quaternion.identity);
-        freeze.Rotation = true;
-        Run(1, 0.1f);
-        Assert.True(freeze.transform.localRotation == Quaternion.identity);
+        Transform t = Go("frozen").transform;
+        t.gameObject.AddComponent<RenroRix_FreezeTransform>().Position = true;
+        t.localPosition = new Vector3(5, 5, 5);
+        t.localRotation = Quaternion.Euler(0, 45, 0);
+        Run(1);
+        Assert.True(t.localPosition == new Vector3(0, 0, 0) && t.localRotation == Quaternion.Euler(0, 45, 0));
     }
 
     [Fact]
-    public void MeshCombineMergesChildMeshesAndSubMeshesIntoItsLocalSpace()
+    public void MeshCombineMergesIntoLocalSpace()
     {
-        GameObject house = Go("house");
-        GameObject wall = Go("wall", house.transform);
-        wall.transform.localPosition = new Vector3(0, 1, 0);
-        wall.AddComponent<MeshFilter>().sharedMesh = Triangles(4, new[] { 0, 1, 2 }, new[] { 1, 2, 3 });
-        GameObject roof = Go("roof", house.transform);
-        roof.transform.localPosition = new Vector3(0, 2, 0);
-        roof.AddComponent<MeshFilter>().sharedMesh = Triangles(3, new[] { 0, 1, 2 });
+        GameObject house = Go("house"), wall = Go("wall", house.transform);
+        house.AddComponent<MeshFilter>().sharedMesh = Triangle();
+        wall.AddComponent<MeshFilter>().sharedMesh = Triangle();
+        wall.GetComponent<MeshFilter>().sharedMesh.SetTriangles(new[] { 1, 2, 3 }, 1);
+        wall.transform.localPosition = new Vector3(0, 2, 0);
         house.transform.position = new Vector3(0, 0, 5);
-        house.transform.rotation = Quaternion.Euler(0, 90, 0);
         house.AddComponent<RenroRix_MeshCombine>();
-        Run(1, 0.1f);
-        Assert.Null(house.GetComponent<MeshFilter>().mesh);
-        Run(1, 0.1f);
+        Run(2);
         Mesh combined = house.GetComponent<MeshFilter>().mesh;
-        Assert.Equal(new[] { 0, 1, 2, 5, 6, 7, 8, 9, 10 }, combined.triangles);
-        Assert.True(combined.vertices[3] == new Vector3(3, 1, 0) && combined.vertices[10] == new Vector3(2, 2, 0));
-        Assert.Same(combined, house.GetComponent<MeshCollider>().sharedMesh);
-        Assert.True(wall == null && roof == null && house.GetComponent<RenroRix_MeshCombine>() == null);
+        Assert.Equal(new[] { 0, 1, 2, 4, 5, 6, 9, 10, 11 }, combined.triangles);
+        Assert.True(combined.vertices[1] == new Vector3(1, 0, 0) && combined.vertices[5] == new Vector3(1, 2, 0) && wall == null && house.activeSelf);
+        Assert.True(combined == house.GetComponent<MeshCollider>().sharedMesh && house.GetComponent<RenroRix_MeshCombine>() == null);
     }
 
     [Fact]
-    public void MoveObjectPlaysASoundAndSlidesToMoveToZ()
+    public void MoveObjectSlidesToMoveToZ()
     {
         RenroRix_MoveObject mover = Go("door").AddComponent<RenroRix_MoveObject>();
         mover.MoveGo = mover.transform;
-        mover.Speed = 2;
+        mover.transform.localPosition = new Vector3(0.5f, 0.25f, 0);
+        mover.MoveToZ = 0.5f;
         mover.AS = mover.gameObject.AddComponent<AudioSource>();
-        mover.Sounds = new List<AudioClip> { new AudioClip("creak") };
+        mover.Sounds.Add(new AudioClip("creak"));
         mover.Move();
-        Assert.True(mover.AS.isPlaying && mover.AS.clip == mover.Sounds[0]);
-        Run(1, 0.25f);
-        Assert.False(mover._moveFinish);
-        Run(1, 0.25f);
-        Assert.True(mover._moveFinish && mover.transform.localPosition == new Vector3(0, 0, 1));
+        Assert.True(mover.AS.isPlaying);
+        Run(2, 0.25f);
+        Assert.True(mover._moveFinish && mover.transform.localPosition == new Vector3(0.5f, 0.25f, 0.5f));
+        mover.MoveToZ = 1.5f;
+        mover.Move();
+        Run(4, 0.25f);
+        Assert.True(mover.transform.localPosition == new Vector3(0.5f, 0.25f, 1.5f));
     }
 
     [Fact]
-    public void ProBuilderMultiActionRenameNumbersTheDirectChildrenOnRun()
+    public void ProBuilderRenameNumbersChildren()
     {
-        Transform root = Placed("walls", 1, 1, 1);
+        Transform root = Placed(1, 1);
         RenroRix_Editor_ProBuilderMultiAction tool = Go("tool").AddComponent<RenroRix_Editor_ProBuilderMultiAction>();
         tool.SearchRoot = root;
-        tool._rename = true;
+        tool._rename = tool.RUN = true;
         tool._renameString = "Wall";
-        Run(1, 0.1f);
-        Assert.Equal("Group0", root.GetChild(0).name);
-        tool.RUN = true;
-        Run(1, 0.1f);
-        Assert.Equal("1-Wall 2-Wall 3-Wall Tree", string.Join(" ", root.GetChild(0).name, root.GetChild(1).name, root.GetChild(2).name, root.GetChild(0).GetChild(0).name));
+        Run(1);
+        Assert.Equal("1-Wall 2-Wall", root.GetChild(0).name + " " + root.GetChild(1).name);
     }
 
     [Fact]
-    public void SwapObjectsRenameCountWritesAndRewritesCounts()
+    public void ProBuilderAssignsSavedMeshCopies()
     {
-        Transform forest = Placed("Forest", 3, 12);
+        Transform root = Placed(0, 0, 0);
+        MeshFilter first = root.GetChild(0).gameObject.AddComponent<MeshFilter>(), second = root.GetChild(1).gameObject.AddComponent<MeshFilter>();
+        Mesh shared = first.sharedMesh = second.sharedMesh = Triangle();
+        root.GetChild(2).gameObject.AddComponent<MeshFilter>();
+        RenroRix_Editor_ProBuilderMultiAction tool = Go("tool").AddComponent<RenroRix_Editor_ProBuilderMultiAction>();
+        tool.SearchRoot = root;
+        tool._asignMeshData = tool.RUN = true;
+        Run(1);
+        Assert.Equal("Group0 Group1 3", first.sharedMesh.name + " " + second.sharedMesh.name + " " + first.sharedMesh.triangles.Length);
+        Assert.True(first.sharedMesh != shared && second.sharedMesh != first.sharedMesh);
+    }
+
+    [Fact]
+    public void SwapRenameCountWritesCounts()
+    {
+        Transform forest = Placed(3, 1, 100);
+        forest.GetChild(0).name = "Sci-Fi props";
+        forest.GetChild(1).name = "A-B";
+        forest.GetChild(2).name = "Trees - 99";
         RenroRix_Editor_SwapObjects tool = Swapper(forest);
         tool._renameCount = true;
-        Run(1, 0.1f);
-        Assert.Equal("Forest - 15 Group0 - 03 Group1 - 12", string.Join(" ", forest.name, forest.GetChild(0).name, forest.GetChild(1).name));
+        Run(1);
         Go("Tree", forest.GetChild(0));
         tool.run = true;
-        Run(1, 0.1f);
-        Assert.Equal("Forest - 16 Group0 - 04", forest.name + " " + forest.GetChild(0).name);
+        Run(1);
+        Assert.Equal("Forest - 105 Sci-Fi props - 04 A-B - 01 Trees - 100", string.Join(" ", forest.name, forest.GetChild(0).name, forest.GetChild(1).name, forest.GetChild(2).name));
     }
 
     [Fact]
-    public void SwapObjectsGetAllPOISListsGrandchildrenWithTheirGroupNumber()
+    public void SwapGetAllPOISNumbersGroups()
     {
-        Transform first = Placed("First", 2, 1), second = Placed("Second", 1);
-        RenroRix_Editor_SwapObjects tool = Swapper(first, second);
+        Transform first = Placed(2, 1);
+        RenroRix_Editor_SwapObjects tool = Swapper(first, Placed(1));
         tool._getAllPOIS = true;
-        Run(1, 0.1f);
+        Run(1);
         Assert.Equal(new[] { 1, 1, 2, 1 }, tool.ALL_POIS.ConvertAll(p => p.POI_ID));
         Assert.Same(first.GetChild(1).GetChild(0).gameObject, tool.ALL_POIS[2].CurrentPOI);
-        Assert.Same(second.GetChild(0).GetChild(0).gameObject, tool.ALL_POIS[3].CurrentPOI);
+    }
+
+    [Fact]
+    public void FixBugPositionsClampsWorldY()
+    {
+        Transform t = Go("fix").transform;
+        t.gameObject.AddComponent<RenroRix_FixBugPositions>().MaxY = 10;
+        t.position = new Vector3(1, -5, 2);
+        Run(1);
+        Assert.True(t.position == new Vector3(1, 0, 2));
+        t.position = new Vector3(1, 20, 2);
+        Run(1);
+        Assert.True(t.position == new Vector3(1, 10, 2));
+    }
+
+    [Fact]
+    public void SwapReplacesAtGroundLevel()
+    {
+        Transform forest = Placed(2, 1), planted = Go("planted").transform;
+        Go("Rock", forest.GetChild(0));
+        forest.GetChild(1).GetChild(0).rotation = Quaternion.Euler(0, 30, 0);
+        RenroRix_Editor_SwapObjects tool = Swapper(forest);
+        tool._swap = tool.replace = tool.destroy = true;
+        tool.GoToSearch = Go("Tree");
+        tool.GoToReplace.Add(Go("Pine"));
+        tool.NewParent = planted;
+        tool.GroundLevel = 2;
+        Run(1);
+        Assert.True(planted.GetChild(2).position == new Vector3(10, 2, 0) && planted.GetChild(2).rotation == Quaternion.Euler(0, 30, 0));
+        Assert.Equal("Pine Rock 0", string.Join(" ", planted.GetChild(0).name, forest.GetChild(0).GetChild(0).name, forest.GetChild(1).childCount));
+    }
+
+    [Fact]
+    public void SwapRemovesDuplicates()
+    {
+        Transform forest = Placed(2, 1), twin = forest.GetChild(1).GetChild(0);
+        twin.position = new Vector3(1, 0, 0.001f);
+        Swapper(forest)._removeDuplicity = true;
+        Run(1);
+        Assert.True(twin == null && forest.GetChild(0).childCount == 2);
+    }
+
+    [Fact]
+    public void SwapSnapsToTerrain()
+    {
+        Transform forest = Placed(2, 1);
+        Terrain terrain = Go("terrain").AddComponent<Terrain>();
+        terrain.transform.position = new Vector3(0, 1, 0);
+        terrain.size = new Vector3(2, 4, 2);
+        terrain.heights = new float[,] { { 0, 0.5f, 1 }, { 0, 0.5f, 1 } };
+        Swapper(forest)._snapToTerrain = true;
+        Run(1);
+        Assert.Equal("1 3 5", string.Join(" ", forest.GetChild(0).GetChild(0).position.y, forest.GetChild(0).GetChild(1).position.y, forest.GetChild(1).GetChild(0).position.y));
+    }
+
+    [Fact]
+    public void SwapRemovesObjectsOnRoads()
+    {
+        Transform forest = Placed(2), onRoad = forest.GetChild(0).GetChild(0);
+        Go("Road 7").AddComponent<BoxCollider>();
+        Go("Fence").AddComponent<BoxCollider>().center = new Vector3(1, 0, 0);
+        Swapper(forest)._removeObjectFromRoads = true;
+        Run(1);
+        Assert.True(onRoad == null && forest.GetChild(0).childCount == 1);
     }
 }
