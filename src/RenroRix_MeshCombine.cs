@@ -71,8 +71,7 @@ public class RenroRix_MeshCombine : MonoBehaviour {
                         combineInsub[s].transform = validMesh[i].transform.worldToLocalMatrix * validMesh[i].transform.localToWorldMatrix;
                     }
 
-                    Mesh combinedMesh;
-                    combinedMesh = new Mesh();
+                    Mesh combinedMesh = new Mesh();
                     combinedMesh.CombineMeshes(combineInsub);
                     validMesh[i].sharedMesh = combinedMesh;                    
                 }
