@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class RenroRix_DestroyMe : MonoBehaviour {
 
-    [Range(0f, 1e3f)]
+    [Range(0f, 1000f)]
     public float TimeToDestroy = 120f;
 
     private void OnDestroy()
